@@ -1,0 +1,15 @@
+using UnityEngine;
+
+using UnityEngine.UI;
+using Manager;
+
+public class ContinueUI_ReliveByCoin : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Needs a Button on the same GameObject. Coin checks happen inside Manager.
+        GetComponent<Button>().onClick.AddListener(() =>Manager.Manager.Instance.ReliveByCoin());
+    }
+
+}
