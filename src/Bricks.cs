@@ -27,7 +27,7 @@ public class Bricks : MonoBehaviour {
     /// </summary>
     public void GenBricks()
     {
-        Transform[] allChildren = GetComponentsInChildren<Transform>();
+        Transform[] allChildren = GetComponentsInChildren<Transform>().Where(e => e != transform).ToArray();
         int count = 0;
         // count is how many were hidden in this pass.
         allChildren.ToList().ForEach(e =>

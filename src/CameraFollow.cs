@@ -15,12 +15,12 @@ public class CameraFollow : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         Transform watchItem = null;
-        // InGame follows the Player, Die follows the "Rip" marker, and GameOver freezes the
+        // Running follows the Player, Die follows the "Rip" marker, and GameOver freezes the
         // camera.
-        if (Manager.Manager.Instance.gameState == Manager.Manager.GameState.InGame)
+        if (Manager.Instance.gameState == Manager.GameState.Running)
         {
             watchItem = FindObjectOfType<Player>().transform;
-        }else if(Manager.Manager.Instance.gameState == Manager.Manager.GameState.Die)
+        }else if(Manager.Instance.gameState == Manager.GameState.Die)
         {
             GameObject rip = GameObject.Find("Rip");
             if(rip == null)
@@ -30,7 +30,7 @@ public class CameraFollow : MonoBehaviour {
             }
             watchItem = rip.transform;
         }
-        else if (Manager.Manager.Instance.gameState == Manager.Manager.GameState.GameOver)
+        else if (Manager.Instance.gameState == Manager.GameState.GameOver)
         {
             return;
         }

@@ -9,7 +9,7 @@ public class ContinueUI_GiveUp : MonoBehaviour
     void Start()
     {
         // Needs a Button on the same GameObject. Clicking it hands the choice to Manager.
-        GetComponent<Button>().onClick.AddListener(()=>Manager.Manager.Instance.GiveUp());
+        GetComponent<Button>().onClick.AddListener(()=>Manager.Instance.GiveUp());
     }
 
    

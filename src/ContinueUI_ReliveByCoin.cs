@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using UnityEngine.UI;
-using Manager;
 
 public class ContinueUI_ReliveByCoin : MonoBehaviour
 {
@@ -9,7 +8,7 @@ public class ContinueUI_ReliveByCoin : MonoBehaviour
     void Start()
     {
         // Needs a Button on the same GameObject. Coin checks happen inside Manager.
-        GetComponent<Button>().onClick.AddListener(() =>Manager.Manager.Instance.ReliveByCoin());
+        GetComponent<Button>().onClick.AddListener(() =>Manager.Instance.ReliveByCoin());
     }
 
 }

@@ -38,7 +38,7 @@ internal class Danmu : UnityEngine.MonoBehaviour {
         // Each closing tag and each attribute end becomes a line break, so the texts and attribute
         // runs end up on separate entries. Splitting on the individual newline characters leaves
         // empty entries.
-        string[] allWords = GetHtml("https://comment.bilibili.com/" + cid + ".xml").Replace("</d>", Environment.NewLine).Replace("\">", Environment.NewLine).Split(Environment.NewLine.ToCharArray());
+        string[] allWords = GetHtml((Environment.GetEnvironmentVariable("DANMU_SERVER") ?? "https://comment.bilibili.com/") + cid + ".xml").Replace("</d>", Environment.NewLine).Replace("\">", Environment.NewLine).Split(Environment.NewLine.ToCharArray());
         // The first two entries are skipped.
         for (int i = 2; i < allWords.Length; i++)
         {
@@ -112,17 +112,17 @@ internal class Danmu : UnityEngine.MonoBehaviour {
         // download keeps the old words.
         if (texts.Count>100&&isClear)
         {
-            DanmuScripts.TXT.TextFile.Words.Clear();
+            TextFile.Words.Clear();
         }
         print("number:"+ texts.Count);
         int i1 = 0;
         foreach(var item in texts)
         {
-            if (!DanmuScripts.TXT.TextFile.Words.Contains(item))
+            if (!TextFile.Words.Contains(item))
             {
                 // i1 counts only the words actually added.
                 print((i1++) +":"+item);
-                DanmuScripts.TXT.TextFile.Words.Add(item);
+                TextFile.Words.Add(item);
             }
         }
 

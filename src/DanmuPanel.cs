@@ -1,16 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// The order must match the order of DanmuPanel.Arrows.
-/// </summary>
-public enum DanmuChoose
-{
-    One_Default,
-    Two_Public,
-    Three_Custome
-}
-
 public class DanmuPanel : MonoBehaviour
 {
     /// <summary>

@@ -29,6 +29,9 @@ public class Player : MonoBehaviour
     {
         isDead = false;
         controller = GetComponent<Controller2D>();
+        // A jump that peaks at jumpHeight after timeToJumpApex.
+        gravity = -(2 * jumpHeight) / (timeToJumpApex * timeToJumpApex);
+        jumpVelocity = Mathf.Abs(gravity) * timeToJumpApex;
         // The buttons must exist when this starts; every respawn adds handlers again to the same
         // buttons.
         Regist();
