@@ -55,7 +55,7 @@ public class RuleTests : GameTest
         Land();
         var controller = Player.GetComponent<Controller2D>();
         var floor = Object.FindObjectsOfType<BoxCollider2D>().Where(b => b.gameObject.layer == LayerMask.NameToLayer("Ground"))
-            .Single(b => b.bounds.max.y <= Player.transform.position.y && b.bounds.min.x < Player.transform.position.x + 0.4f && b.bounds.max.x > Player.transform.position.x - 0.4f && b.bounds.max.y > Player.transform.position.y - 1);
+            .First(b => b.bounds.max.y <= Player.transform.position.y && b.bounds.min.x < Player.transform.position.x + 0.4f && b.bounds.max.x > Player.transform.position.x - 0.4f && b.bounds.max.y > Player.transform.position.y - 1);
         Assert.Equal(floor.bounds.max.y + 0.4f, Player.transform.position.y, 2);
         Player.transform.position = floor.transform.position + new Vector3(0, -1.2f);
         Run("press ButtonUp");
