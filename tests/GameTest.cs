@@ -45,12 +45,23 @@ public abstract class GameTest : IDisposable
 
     protected static void ToMain() => Run("wait 3", "click StartButton", "wait 1");
 
+    /// <summary>Stops the flying words, for tests of movement that a hit would cut short.</summary>
+    protected static void NoWords()
+    {
+        Object.Destroy(Object.FindObjectOfType<TextGenerator>());
+        Array.ForEach(Object.FindObjectsOfType<MoveText>(), w => Object.Destroy(w.gameObject));
+    }
+
     /// <summary>Runs until the player stands on a brick.</summary>
     protected static void Land()
     {
-        for (int i = 0; i < 500 && !Player.GetComponent<Controller2D>().collisions.below; i++)
+        for (int i = 0; i < 500; i++)
         {
             Engine.Frame();
+            if (Player.GetComponent<Controller2D>().collisions.below)
+            {
+                break;
+            }
         }
         Assert.True(Player.GetComponent<Controller2D>().collisions.below);
     }

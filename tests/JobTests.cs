@@ -109,15 +109,12 @@ public class JobTests : GameTest
     public void Player_FallsOntoBricksMovesWhileHeldAndDoubleJumps()
     {
         ToMain();
-        Land();
-        var start = Player.transform.position;
-        Run("press ButtonRight", "wait 0.2", "release ButtonRight", "wait 0.3");
-        float x = Player.transform.position.x;
-        Assert.True(x > start.x + 0.3f);
-        Run("wait 0.3");
-        Assert.Equal(x, Player.transform.position.x, 2);
+        NoWords();
+        var brick = Object.FindObjectsOfType<Bricks>().Single(b => b.transform.position.y == -3).GetComponentsInChildren<BoxCollider2D>().First(b => b.gameObject.activeSelf);
+        Player.transform.position = brick.transform.position + new Vector3(0, 2);
         Land();
         float ground = Player.transform.position.y;
+        Assert.Equal(-2.1f, ground, 2);
         Run("press ButtonUp", "wait 0.2");
         float first = Player.transform.position.y;
         Run("press ButtonUp", "wait 0.2");
@@ -125,12 +122,23 @@ public class JobTests : GameTest
         Land();
         Run("key Space", "wait 0.2");
         Assert.True(Player.transform.position.y > ground + 2);
+        Land();
+        float start = Player.transform.position.x;
+        Run("press ButtonRight", "wait 0.2", "release ButtonRight", "wait 1");
+        float x = Player.transform.position.x;
+        Assert.True(x > start + 0.3f);
+        Run("press ButtonLeft", "wait 0.2", "release ButtonLeft", "wait 1");
+        Assert.True(Player.transform.position.x < x - 0.3f);
+        x = Player.transform.position.x;
+        Run("wait 0.3");
+        Assert.Equal(x, Player.transform.position.x, 2);
     }
 
     [Fact]
     public void MapGenerator_AddsLayersAheadAndRemovesThoseFarAbove()
     {
         ToMain();
+        NoWords();
         var layers = Object.FindObjectsOfType<Bricks>();
         Assert.Contains(layers, b => b.transform.position.y == -30);
         foreach (var layer in layers)
@@ -151,6 +159,7 @@ public class JobTests : GameTest
     public void Camera_FollowsThePlayerIntoTheBand()
     {
         ToMain();
+        NoWords();
         Player.transform.position = new Vector3(0, -20);
         Run("wait 3");
         var follow = Object.FindObjectOfType<CameraFollow>();
@@ -162,6 +171,7 @@ public class JobTests : GameTest
     public void ScoreText_ShowsTheDepthReached()
     {
         ToMain();
+        NoWords();
         Land();
         Run("wait 0.1");
         Assert.Equal(Math.Abs((int)Player.transform.position.y).ToString(), Text("ScoreText"));
@@ -172,11 +182,15 @@ public class JobTests : GameTest
     public void TextGenerator_SendsWordsAcrossUntilTheLeftEdge()
     {
         ToMain();
-        Run("wait 3");
         var word = Object.FindObjectOfType<MoveText>();
+        for (int i = 0; i < 500 && !word; i++)
+        {
+            Engine.Frame();
+            word = Object.FindObjectOfType<MoveText>();
+        }
         Assert.Contains(word.GetComponent<TextMesh>().text, TextFile.Words);
         Assert.InRange(word.Speed, 2, 10);
-        Assert.True(word.transform.position.y < Player.transform.position.y + 1);
+        Assert.True(word.transform.position.y <= 0 && word.transform.position.y == (int)word.transform.position.y);
         float x = word.transform.position.x;
         Run("wait 0.1");
         Assert.True(word.transform.position.x < x);

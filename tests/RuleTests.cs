@@ -52,6 +52,7 @@ public class RuleTests : GameTest
     public void Controller2D_StopsOnABrickBelowAndUnderABrickAbove()
     {
         ToMain();
+        NoWords();
         Land();
         var controller = Player.GetComponent<Controller2D>();
         var floor = Object.FindObjectsOfType<BoxCollider2D>().Where(b => b.gameObject.layer == LayerMask.NameToLayer("Ground"))
