@@ -108,6 +108,8 @@ public class AdManager : MonoBehaviour,IUnityAdsListener
 
                 print("rewarded done");
             }
+            // Paid once: a later ad shown through the play methods gives nothing again.
+            AdsCallback = null;
             print("finish!!!!");
         }
     }

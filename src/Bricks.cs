@@ -38,18 +38,18 @@ public class Bricks : MonoBehaviour {
         if (count == 0)
         {
             // Three independent picks may land on the same brick, so one to three get hidden.
-            allChildren[(int)(UnityEngine.Random.value * allChildren.Length)].gameObject.SetActive(false);
-            allChildren[(int)(UnityEngine.Random.value * allChildren.Length)].gameObject.SetActive(false);
-            allChildren[(int)(UnityEngine.Random.value * allChildren.Length)].gameObject.SetActive(false);
+            allChildren[UnityEngine.Random.Range(0, allChildren.Length)].gameObject.SetActive(false);
+            allChildren[UnityEngine.Random.Range(0, allChildren.Length)].gameObject.SetActive(false);
+            allChildren[UnityEngine.Random.Range(0, allChildren.Length)].gameObject.SetActive(false);
         }
 
         //如果全被毁了
         if (count == allChildren.Length)
         {
             // The same applies here: one to three get shown again.
-            allChildren[(int)(UnityEngine.Random.value * allChildren.Length)].gameObject.SetActive(true);
-            allChildren[(int)(UnityEngine.Random.value * allChildren.Length)].gameObject.SetActive(true);
-            allChildren[(int)(UnityEngine.Random.value * allChildren.Length)].gameObject.SetActive(true);
+            allChildren[UnityEngine.Random.Range(0, allChildren.Length)].gameObject.SetActive(true);
+            allChildren[UnityEngine.Random.Range(0, allChildren.Length)].gameObject.SetActive(true);
+            allChildren[UnityEngine.Random.Range(0, allChildren.Length)].gameObject.SetActive(true);
         }
     }
 }

@@ -84,7 +84,7 @@ public class TextGenerator : MonoBehaviour
     void CreateMoveText(float y,string text,float speed = 10)
     {
         // The text argument is overwritten by a random word, so the caller's value is ignored.
-        text = TextFile.Words[(int)(TextFile.Words.Count * UnityEngine.Random.value)];
+        text = TextFile.Words[UnityEngine.Random.Range(0, TextFile.Words.Count)];
         GameObject textObj = Instantiate<GameObject>(MoveTextPb);
         if (UnityEngine.Random.value > 0.5)
         {
@@ -102,7 +102,7 @@ public class TextGenerator : MonoBehaviour
         textObj.transform.position = v;
         // The collider is rebuilt so it fits the new text, then made a trigger.
         Destroy(textObj.GetComponent<BoxCollider2D>());
-        textObj.AddComponent<BoxCollider2D>();
-        textObj.GetComponent<Collider2D>().isTrigger = true;
+        Collider2D textCollider = textObj.AddComponent<BoxCollider2D>();
+        textCollider.isTrigger = true;
     }
 }

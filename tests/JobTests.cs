@@ -49,7 +49,8 @@ public class JobTests : GameTest
     [Fact]
     public void EnergyAd_AddsFiveOnlineAndNothingOffline()
     {
-        Run("wait 3", "click GetEnergyAds", "wait 0.1");
+        // A later ad shown through the public play method pays nothing again.
+        Run("wait 3", "click GetEnergyAds", "call AdManager.PlayInterestitialAd", "wait 0.1");
         Assert.Contains("ad: rewardedVideo", Log);
         Assert.Equal(("20/15", "获取体力"), (Text("EnergyText"), Text("GetEnergyAdsText")));
         Run("offline", "click GetEnergyAds", "wait 0.1");
