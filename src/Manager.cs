@@ -197,14 +197,14 @@ public class Manager : MonoBehaviour
         GameEndUI(KillTextInfo);
     }
 
-    void ShowContinueUI(TextInfo textMesh)
+    void ShowContinueUI(TextInfo textInfo)
     {
-        StartCoroutine(ShowContinueUITimer(textMesh));
+        StartCoroutine(ShowContinueUITimer(textInfo));
     }
     /// <summary>
     /// Only one of the coin or no-coin panels stays visible, chosen by HasLifeCoin.
     /// </summary>
-    IEnumerator ShowContinueUITimer(TextInfo textMesh)
+    IEnumerator ShowContinueUITimer(TextInfo textInfo)
     {
         yield return new WaitForSeconds(1);
         ContinueUI.gameObject.SetActive(true);
@@ -219,20 +219,20 @@ public class Manager : MonoBehaviour
         }
         // Looked up while still active, since Find cannot return inactive objects; hidden for two
         // seconds.
-        var gu = GameObject.Find("GiveUp");
-        gu.SetActive(false);
+        var giveUp = GameObject.Find("GiveUp");
+        giveUp.SetActive(false);
         yield return new WaitForSeconds(2);
         // If the player revived during the wait, the give-up button stays hidden.
         if (gameState == GameState.Die)
         {
             SoundManager.Instance.PlaySound("UIScore");
-            gu.SetActive(true);
+            giveUp.SetActive(true);
         }
     }
-    void GameEndUI(TextInfo textMesh)
+    void GameEndUI(TextInfo textInfo)
     {
         gameState = GameState.GameOver;
-        StartCoroutine(ShowGameOverUI(textMesh));
+        StartCoroutine(ShowGameOverUI(textInfo));
     }
     IEnumerator ShowGameOverUI(TextInfo textInfo)
     {
@@ -262,10 +262,10 @@ public class Manager : MonoBehaviour
         int v = Mathf.Abs((int) score);
         if (PlayerPrefs.HasKey(HighestScore))
         {
-            int tem = PlayerPrefs.GetInt(HighestScore);
+            int saved = PlayerPrefs.GetInt(HighestScore);
             // For a score of 42 and a stored 30, 42 is saved and returned.
-            PlayerPrefs.SetInt(HighestScore, Mathf.Max(v, tem));
-            return Mathf.Max(v, tem);
+            PlayerPrefs.SetInt(HighestScore, Mathf.Max(v, saved));
+            return Mathf.Max(v, saved);
         }
         PlayerPrefs.SetInt(HighestScore,v);
         return v;
