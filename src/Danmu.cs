@@ -102,7 +102,7 @@ internal class Danmu : UnityEngine.MonoBehaviour {
         }
         foreach (int i in randomNum)
         {
-            randomCid.Add(cids[(i)]);
+            randomCid.Add(cids[i]);
         }
         string extraCid = "191751243";
         randomCid.Add(extraCid);
@@ -115,13 +115,13 @@ internal class Danmu : UnityEngine.MonoBehaviour {
             TextFile.Words.Clear();
         }
         print("number:"+ texts.Count);
-        int i1 = 0;
+        int added = 0;
         foreach(var item in texts)
         {
             if (!TextFile.Words.Contains(item))
             {
-                // i1 counts only the words actually added.
-                print((i1++) +":"+item);
+                // added counts only the words actually added.
+                print((added++) +":"+item);
                 TextFile.Words.Add(item);
             }
         }

@@ -11,9 +11,9 @@ public class HighestScore : MonoBehaviour {
 	}
 	private int GetHighestScore()
 	{
-		if (PlayerPrefs.HasKey(score))
+		if (PlayerPrefs.HasKey(highestScoreKey))
 		{
-			return PlayerPrefs.GetInt(score);
+			return PlayerPrefs.GetInt(highestScoreKey);
 		}
 		else
 		{
@@ -21,7 +21,7 @@ public class HighestScore : MonoBehaviour {
 			return 0;
 		}
 	}
-	string score = "HighestScore";
+	string highestScoreKey = "HighestScore";
 	// Update is called once per frame
 	void Update ()
 	{

@@ -180,9 +180,9 @@ public class Player : MonoBehaviour
         }
         //死亡是出现的粒子
         isDead = true;
-        var v2 = GetComponentInChildren<ParticleSystem>();
-        v2.transform.SetParent(null);
-        v2.Play();
+        var particles = GetComponentInChildren<ParticleSystem>();
+        particles.transform.SetParent(null);
+        particles.Play();
         Destroy(gameObject);
     }
 }
