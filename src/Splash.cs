@@ -21,7 +21,6 @@ public class Splash : MonoBehaviour {
         if (!PlayerPrefs.HasKey("Energy"))
         {
             PlayerPrefs.SetInt("Energy", 15);
-            string s = TextFile.Words[0] + TextFile.Words[1];
         }
     }
     void LoadMain()

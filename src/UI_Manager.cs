@@ -22,7 +22,7 @@ public class UI_Manager : MonoBehaviour
         // sessions instead of being reset on each launch.
         if (!PlayerPrefs.HasKey("Energy"))
         {
-            PlayerPrefs.SetInt("Energy", 15);
+            PlayerPrefs.SetInt("Energy", MaxEnergy);
         }
         if (!PlayerPrefs.HasKey("Life"))
         {
@@ -31,7 +31,6 @@ public class UI_Manager : MonoBehaviour
     }
 
     private void Start() {
-        bool hasPushedStartGameButton = false;
         var startButton = GameObject.Find("StartButton").GetComponent<Button>();
         startButton.onClick.AddListener(() => {
             // The flag is set only after energy is actually spent. Extra taps during the animation
@@ -114,7 +113,7 @@ public class UI_Manager : MonoBehaviour
     public void AddEnergy(int e = 5) {
         if (!PlayerPrefs.HasKey("Energy"))
         {
-            PlayerPrefs.SetInt("Energy", 15 + e);
+            PlayerPrefs.SetInt("Energy", MaxEnergy + e);
         }
 
         var energy = PlayerPrefs.GetInt(Energy);
@@ -167,7 +166,7 @@ public class UI_Manager : MonoBehaviour
         UpdateLife();
         if (Input.GetKeyDown(KeyCode.E)) {
             // The debug key restores the same maximums that the labels show as denominators.
-            PlayerPrefs.SetInt("Energy", 15);
+            PlayerPrefs.SetInt("Energy", MaxEnergy);
             PlayerPrefs.SetInt("Life", 5);
         }
     }
